@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Leaf.Data
+{
+    public class LocalizedTextDataManager : EvtaRio.Library.StaticBase<int, LocalizedTextData, LocalizedTextDataManager>
+    {
+
+    }
+}

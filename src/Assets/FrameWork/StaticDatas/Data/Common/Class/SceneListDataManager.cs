@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Leaf.Data
+{
+    public class SceneListDataManager : EvtaRio.Library.StaticBase<int, SceneListData, SceneListDataManager>
+    {
+
+    }
+}

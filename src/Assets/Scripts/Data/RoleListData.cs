@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Leaf.Data
+{
+    public class RoleListData
+    {
+        public int ID;
+        public int NameID;
+    }
+
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace Leaf.Effect
+{
+    public class AutoRemoveAnimation : MonoBehaviour
+    {
+        //Animation Event
+        public void OnAnimationEnd()
+        {
+            Destroy(gameObject);
+        }
+    }
+}

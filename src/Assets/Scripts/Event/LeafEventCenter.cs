@@ -1,0 +1,10 @@
+using EvtaRio.Library;
+using UnityEngine;
+
+namespace Leaf.Event
+{
+    public class LeafEventCenter : EventCenter<LeafEvent.EventType, object>
+    {
+
+    }
+}
