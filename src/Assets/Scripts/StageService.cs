@@ -3,6 +3,7 @@ namespace Leaf
 	using System.Collections.Generic;
 	using UnityEngine;
 	using UnityEngine.UI;
+	using UnityEngine.SceneManagement;
 	using EvtaRio.Library;
 	using Leaf.UI;
 	using Leaf.Data;
@@ -139,6 +140,36 @@ namespace Leaf
 		public void OnClickClose()
 		{
 			UIService.CloseStageWindow();
+		}
+	}
+
+	public class StageService
+	{
+		private const string GAME_PLAY_SCENE = "GamePlay";
+
+		public static void ChoiceStage(int stageID)
+		{
+			if(!EnergyService.CheckPlayStageByEnergy(stageID))
+			{
+				UIService.OpenQuestionWindow(20022, UIService.OpenStoreWindow, null);
+				return;
+			}
+			EnergyService.DeductionEnergyForStage();
+			StageState.NowStageID = stageID;
+			StageDataDynamic.Instance.SaveNowPlayStage(stageID);
+			StageDataDynamic.Instance.SaveStageUnlock(stageID);
+			StageDataDynamic.Instance.Reset();
+			SceneManager.LoadScene(GAME_PLAY_SCENE);
+		}
+
+		public static void AgainStage()
+		{
+			ChoiceStage(StageState.NowStageID);
+		}
+
+		public static void NextStage()
+		{
+			ChoiceStage(StageState.UnlockStageID);
 		}
 	}
 }
