@@ -317,7 +317,7 @@ namespace UnityEngine
         }
     }
 
-    // A looping clip plays until stopped, another one for its length.
+    // A speaker: it says what it plays. A looping clip plays until stopped, another one for its length.
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
@@ -332,12 +332,20 @@ namespace UnityEngine
 
         public void Play()
         {
+            if (clip != null)
+            {
+                Console.WriteLine("[Audio] " + clip.name + (loop ? " (loop)" : string.Empty));
+            }
             playing = true;
             startTime = Engine.time;
         }
 
         public void Stop()
         {
+            if (isPlaying)
+            {
+                Console.WriteLine("[Audio] stop " + clip.name);
+            }
             playing = false;
         }
     }
