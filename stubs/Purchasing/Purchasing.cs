@@ -9,9 +9,7 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 
     public enum InitializationFailureReason
@@ -23,19 +21,12 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
         PaymentDeclined,
-        DuplicateTransaction,
         Unknown
     }
 
@@ -49,34 +40,22 @@ namespace UnityEngine.Purchasing
         public const string Name = "AppleAppStore";
     }
 
-    public class IDs : IEnumerable<KeyValuePair<string, string>>
+    public class IDs : IEnumerable
     {
-        private readonly List<KeyValuePair<string, string>> ids = new List<KeyValuePair<string, string>>();
+        private readonly Dictionary<string, string> ids = new Dictionary<string, string>();
 
-        public void Add(string id, params string[] stores)
+        public void Add(string id, string store)
         {
-            foreach (var store in stores)
-            {
-                ids.Add(new KeyValuePair<string, string>(store, id));
-            }
+            ids[store] = id;
         }
 
-        public IEnumerator<KeyValuePair<string, string>> GetEnumerator()
+        public IEnumerator GetEnumerator()
         {
             return ids.GetEnumerator();
         }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
-        }
     }
 
-    public interface IPurchasingModule
-    {
-    }
-
-    public class StandardPurchasingModule : IPurchasingModule
+    public class StandardPurchasingModule
     {
         private static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
 
@@ -94,7 +73,7 @@ namespace UnityEngine.Purchasing
         {
         }
 
-        public static ConfigurationBuilder Instance(IPurchasingModule module)
+        public static ConfigurationBuilder Instance(StandardPurchasingModule module)
         {
             return new ConfigurationBuilder();
         }
@@ -112,12 +91,10 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public readonly string id;
-        public readonly ProductType type;
 
         public ProductDefinition(string id, ProductType type)
         {
             this.id = id;
-            this.type = type;
         }
     }
 
@@ -151,22 +128,16 @@ namespace UnityEngine.Purchasing
             this.products = products;
         }
 
-        public Product[] all { get { return products.ToArray(); } }
-
         public Product WithID(string id)
         {
             return products.Find(p => p.definition.id == id);
         }
     }
 
+    // Never made here: no purchase goes through.
     public class PurchaseEventArgs
     {
         public readonly Product purchasedProduct;
-
-        internal PurchaseEventArgs(Product purchasedProduct)
-        {
-            this.purchasedProduct = purchasedProduct;
-        }
     }
 
     public interface IStoreListener
@@ -183,16 +154,12 @@ namespace UnityEngine.Purchasing
         void InitiatePurchase(Product product);
     }
 
-    public interface IStoreExtension
-    {
-    }
-
     public interface IExtensionProvider
     {
-        T GetExtension<T>() where T : IStoreExtension;
+        T GetExtension<T>();
     }
 
-    public interface IAppleExtensions : IStoreExtension
+    public interface IAppleExtensions
     {
         void RegisterPurchaseDeferredListener(Action<Product> callback);
         void RestoreTransactions(Action<bool> callback);
@@ -226,9 +193,9 @@ namespace UnityEngine.Purchasing
             listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
         }
 
-        public T GetExtension<T>() where T : IStoreExtension
+        public T GetExtension<T>()
         {
-            return this is T extension ? extension : default(T);
+            return (T)(object)this;
         }
 
         public void RegisterPurchaseDeferredListener(Action<Product> callback)
@@ -237,8 +204,7 @@ namespace UnityEngine.Purchasing
 
         public void RestoreTransactions(Action<bool> callback)
         {
-            if (callback != null)
-                callback(false);
+            callback(false);
         }
     }
 }

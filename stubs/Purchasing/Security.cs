@@ -22,34 +22,18 @@ namespace UnityEngine.Purchasing.Security
 
     public class IAPSecurityException : Exception
     {
-        public IAPSecurityException()
-        {
-        }
-
-        public IAPSecurityException(string message) : base(message)
-        {
-        }
     }
 
     public interface IPurchaseReceipt
     {
-        string productID { get; }
-        string transactionID { get; }
-        DateTime purchaseDate { get; }
     }
 
     public class AppleInAppPurchaseReceipt : IPurchaseReceipt
     {
-        public string productID { get; private set; }
-        public string transactionID { get; private set; }
-        public DateTime purchaseDate { get; private set; }
     }
 
     public class GooglePlayReceipt : IPurchaseReceipt
     {
-        public string productID { get; private set; }
-        public string transactionID { get; private set; }
-        public DateTime purchaseDate { get; private set; }
     }
 
     public class CrossPlatformValidator
@@ -60,7 +44,7 @@ namespace UnityEngine.Purchasing.Security
 
         public IPurchaseReceipt[] Validate(string unityIAPReceipt)
         {
-            throw new IAPSecurityException("No store here: no receipt is valid.");
+            throw new IAPSecurityException();
         }
     }
 }

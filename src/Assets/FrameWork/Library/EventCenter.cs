@@ -9,35 +9,31 @@ namespace EvtaRio.Library
 
         public static void AddListener(TKey key, Action<TData> listener)
         {
-            if (listener == null)
-                return;
-            List<Action<TData>> listeners;
-            if (!dictListeners.TryGetValue(key, out listeners))
+            if (!dictListeners.ContainsKey(key))
             {
-                listeners = new List<Action<TData>>();
-                dictListeners.Add(key, listeners);
+                dictListeners.Add(key, new List<Action<TData>>());
             }
-            listeners.Add(listener);
+            dictListeners[key].Add(listener);
         }
 
         public static void RemoveListener(TKey key, Action<TData> listener)
         {
-            List<Action<TData>> listeners;
-            if (listener != null && dictListeners.TryGetValue(key, out listeners))
+            if (dictListeners.ContainsKey(key))
             {
-                listeners.Remove(listener);
+                dictListeners[key].Remove(listener);
             }
         }
 
         public static void Notify(TKey key, TData data)
         {
-            List<Action<TData>> listeners;
-            if (!dictListeners.TryGetValue(key, out listeners))
-                return;
-            // A snapshot: listeners may come and go while it runs; one that left is not called.
-            foreach (var listener in listeners.ToArray())
+            if (!dictListeners.ContainsKey(key))
             {
-                if (listeners.Contains(listener))
+                return;
+            }
+            //listener 可能在通知中離開: 依快照通知, 已離開的不再呼叫
+            foreach (Action<TData> listener in dictListeners[key].ToArray())
+            {
+                if (dictListeners[key].Contains(listener))
                 {
                     listener(data);
                 }
