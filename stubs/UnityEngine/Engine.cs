@@ -92,6 +92,16 @@ namespace UnityEngine
             }
         }
 
+        // A relaunch in the same process: every object goes at once, and with it what was pending.
+        public static void Reset()
+        {
+            roots.ToList().ForEach(DestroyNow);
+            pendingDestroy.Clear();
+            invokes.Clear();
+            coroutines.Clear();
+            pendingScene = null;
+        }
+
         internal static void LoadScene(string name)
         {
             pendingScene = name;
@@ -245,6 +255,7 @@ namespace UnityEngine
             {
                 Call(behaviour, "OnDestroy");
             }
+            subtree.SelectMany(g => g.components).OfType<AudioSource>().ToList().ForEach(a => a.Stop());
             if (gobj.transform.parent != null)
             {
                 gobj.transform.parent.children.Remove(gobj.transform);

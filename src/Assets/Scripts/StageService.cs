@@ -156,6 +156,7 @@ namespace Leaf
 			}
 			EnergyService.DeductionEnergyForStage();
 			StageState.NowStageID = stageID;
+			StageState.NowChoiceedItemID = 0;
 			StageDataDynamic.Instance.SaveNowPlayStage(stageID);
 			StageDataDynamic.Instance.SaveStageUnlock(stageID);
 			StageDataDynamic.Instance.Reset();
@@ -169,7 +170,10 @@ namespace Leaf
 
 		public static void NextStage()
 		{
-			ChoiceStage(StageState.UnlockStageID);
+			if(StageState.UnlockStageID != 0)
+			{
+				ChoiceStage(StageState.UnlockStageID);
+			}
 		}
 	}
 }
