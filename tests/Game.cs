@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 using Leaf.Host;
-using Leaf.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -29,11 +28,6 @@ namespace Leaf.Tests
             this.shopStatus = shopStatus;
             Console.SetOut(output);
             Relaunch();
-        }
-
-        public static string TalkColor
-        {
-            get { return UnityEngine.Object.FindObjectOfType<TalkUIController>().textTalk.color.ToString(); }
         }
 
         /// <summary>

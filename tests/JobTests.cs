@@ -29,15 +29,14 @@ namespace Leaf.Tests
         {
             Game game = Game.At(1);
             string screen = game.Run("show");
-            Assert.Contains("TalkText \"The ", screen);
+            Assert.Matches("TalkText \"The [^\"]*\" #FFD966", screen);
             Game.Hides(screen, "TalkName", "RoleTalk_In");
-            Assert.Equal("#FFD966", Game.TalkColor);
             Assert.Contains("TalkText \"The study door slams shut behind Leaf and Ren. Click. Locked.\"", game.Run("click NextTalk", "show"));
 
             screen = game.Run("click NextTalk", "show");
-            Assert.Contains("TalkName \"Ren\"", screen);
+            Game.Shows(screen, "TalkName \"Ren\"", "TalkText \"Hey");
             Assert.Matches("LeftRole {RoleTalk_In}\\s+Face <Role_001_5>\\s+RightRole {RoleTalk_In}\\s+Face <Role_002_3>", screen);
-            Assert.Equal("#FFFFFF", Game.TalkColor);
+            Assert.DoesNotContain("#FFD966", screen);
         }
 
         [Fact]

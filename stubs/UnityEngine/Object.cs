@@ -153,17 +153,6 @@ namespace UnityEngine
         {
             return components.OfType<T>().FirstOrDefault();
         }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return transform.Subtree().Select(t => t.gameObject).Where(g => includeInactive || g.activeInHierarchy)
-                .SelectMany(g => g.components).OfType<T>().ToArray();
-        }
     }
 
     public class Component : Object
@@ -184,11 +173,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return gameObject.GetComponentInChildren<T>();
         }
     }
 
@@ -244,7 +228,6 @@ namespace UnityEngine
         private Transform parentTransform;
 
         public Vector3 position;
-        public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
 
         public Transform parent
@@ -308,24 +291,9 @@ namespace UnityEngine
             }
         }
 
-        public void SetAsLastSibling()
-        {
-            List<Transform> siblings = parentTransform != null ? parentTransform.children : null;
-            if (siblings != null)
-            {
-                siblings.Remove(this);
-                siblings.Add(this);
-            }
-        }
-
         public Transform FindChild(string childName)
         {
             return children.FirstOrDefault(c => c.name == childName);
-        }
-
-        public Transform Find(string childName)
-        {
-            return FindChild(childName);
         }
 
         public IEnumerator GetEnumerator()
