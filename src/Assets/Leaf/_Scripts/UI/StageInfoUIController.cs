@@ -1,16 +1,9 @@
-using UnityEngine;
-using Leaf.Data;
-using UnityEngine.UI;
-
 namespace Leaf.UI
 {
-    public class StageInfoUIController : MonoBehaviour
+    /// <summary>
+    /// 關卡資訊: 顯示關卡名稱, 同 StageAndBagUIController
+    /// </summary>
+    public class StageInfoUIController : StageAndBagUIController
     {
-        public Text textStageName;
-
-        public void Init(StageListData staticStageData)
-        {
-            textStageName.text = LocalizedTextDataManager.Instance.Find(staticStageData.NameID).Text;
-        }
     }
 }
