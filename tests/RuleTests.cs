@@ -112,5 +112,37 @@ namespace Leaf.Tests
             Assert.Equal(new[] { 0, 2, 12 }, new[] { selected, StageState.NowStageID, PlayerDataDynamic.Instance.energyAmount });
             Assert.DoesNotContain("[Error]", text);
         }
+    
+
+        [Fact]
+        public void Energy_ChecksAskForEnergyUntilVipIsBought()
+        {
+            Game game = Game.At(27, "ENERGY_KEY:0,COIN_KEY:300");
+            Assert.Contains("QuestionText \"Not enough energy to check. Go to the store?\"", game.Run("click Desk", "show"));
+            Assert.False(EnergyService.CheckPlayStageByEnergy(2));
+
+            string screen = game.Run("click No", "click Store", "click BuyVip", "show");
+            Game.Shows(screen, "DialogText \"Purchase complete!\"", "Coin \"0\"");
+            Assert.DoesNotContain("BuyVip [button]", screen);
+            screen = game.Run("click CloseDialog", "click CloseStore", "click Desk", "show");
+            Game.Shows(screen, "TalkText \"", "Energy \"0\"");
+            Assert.DoesNotContain("QuestionText", screen);
+            Assert.True(EnergyService.CheckPlayStageByEnergy(2));
+        }
+
+        [Fact]
+        public void Language_DefaultsToEnglishAndTextsFollowEachLanguage()
+        {
+            Game.At(27);
+            LocalizedTextData text = LocalizedTextDataManager.Instance.Find(20023);
+            List<string> texts = new List<string> { SettingDataDynamic.Instance.languageState.ToString() };
+            for (int state = 0; state < 5; state++)
+            {
+                SettingDataDynamic.Instance.SetLanguage(state);
+                texts.Add(text.Text);
+            }
+            Assert.Equal(new[] { "0", text.English, text.TraditionalChinese, text.SimplifiedChinese, text.French, text.English }, texts);
+            Assert.Equal(5, texts.Distinct().Count());
+        }
     }
 }
