@@ -1,5 +1,8 @@
 using System;
+using System.IO;
+using Leaf.Data;
 using Leaf.IAP;
+using UnityEngine;
 using Xunit;
 
 namespace Leaf.Tests
@@ -22,6 +25,16 @@ namespace Leaf.Tests
 
             screen = Game.At(102, "ENERGY_KEY:5").Run("show");
             Game.Shows(screen, "StageInfoName \"The Garden Gate\"", "Gate [tap]", "TalkName \"Ren\"", "Energy \"5\"");
+
+            // Unity binds a scene's script, such as the loaders on LeafSystem, by the file named as its class.
+            string src = Path.Combine(AppContext.BaseDirectory, "../../../../src");
+            foreach (Type type in typeof(DynamicDataLoader).Assembly.GetTypes())
+            {
+                if (type.IsSubclassOf(typeof(MonoBehaviour)) && !type.IsNested && !type.IsGenericTypeDefinition)
+                {
+                    Assert.True(Directory.GetFiles(src, type.Name + ".cs", SearchOption.AllDirectories).Length == 1, type.Name);
+                }
+            }
         }
 
         [Fact]

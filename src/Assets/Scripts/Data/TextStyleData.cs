@@ -14,6 +14,7 @@ namespace Leaf.Data
             if (!ColorUtility.TryParseHtmlString(Color, out color))
             {
                 Debug.LogErrorFormat("TextStyleData 色碼錯誤, ID = {0}, Color = {1}", ID, Color);
+                color = UnityEngine.Color.white;
             }
             return color;
         }

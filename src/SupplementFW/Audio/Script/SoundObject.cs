@@ -68,6 +68,10 @@ namespace Leaf.Audio
             else
             {
                 audioSource.Stop();
+                if (!staticEffectData.IsSoundLoop)
+                {
+                    Destroy(gameObject);
+                }
             }
         }
 
