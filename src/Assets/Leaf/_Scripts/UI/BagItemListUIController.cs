@@ -88,7 +88,7 @@ namespace Leaf.UI
         private void OnGetItem(object eventData)
         {
             //  增加物品至背包
-            int itemID = (eventData as object).ToInt();
+            int itemID = eventData.ToInt();
             AddItem(itemID);
         }
 

@@ -35,7 +35,7 @@ namespace Leaf.UI
             {
                 string choiceTextID = "ChoiceID_" + i.ToString();
                 System.Reflection.FieldInfo fieldInfo = staticEventData.GetType().GetField(choiceTextID, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
-                CreateChoice((fieldInfo.GetValue(staticEventData) as object).ToInt(), i);
+                CreateChoice(fieldInfo.GetValue(staticEventData).ToInt(), i);
             }
             StartCoroutine(PlayItemAnimation());
         }

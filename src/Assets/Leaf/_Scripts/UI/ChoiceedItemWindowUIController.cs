@@ -40,7 +40,7 @@ namespace Leaf.UI
 
         private void OnChoiceedItem(object eventData)
         {
-            int itemID = (eventData as object).ToInt();
+            int itemID = eventData.ToInt();
 
             string itemPath = string.Format("{0}/Image_{1:000}", ITEM_PATH, itemID);
             GameObject gobjItem = Instantiate(Resources.Load(itemPath)) as GameObject;
