@@ -63,7 +63,7 @@ namespace Leaf.Data
 
         public void SaveSceneObjectPass(int sceneObjectID)
         {
-            var pass = GetSceneOjbectFileName(sceneObjectID);
+            var pass = GetSceneObjectFileName(sceneObjectID);
             SetBool(pass, true);
             EventCenter<LeafEvent.EventType, object>.Notify(LeafEvent.EventType.SceneObjectPass, sceneObjectID);
         }
@@ -103,9 +103,9 @@ namespace Leaf.Data
             return isPass;
         }
 
-        public bool GetSceneObejctPass(int sceneObjectID)
+        public bool GetSceneObjectPass(int sceneObjectID)
         {
-            var pass = GetSceneOjbectFileName(sceneObjectID);
+            var pass = GetSceneObjectFileName(sceneObjectID);
             bool isPass = GetBool(pass, false);
             return isPass;
         }
@@ -147,7 +147,7 @@ namespace Leaf.Data
         {
             foreach (var so in SceneObjectListDataManager.Instance.ToArray())
             {
-                var soKey = GetSceneOjbectFileName(so.ID);
+                var soKey = GetSceneObjectFileName(so.ID);
                 DeleteKey(soKey);
             }
         }
@@ -197,7 +197,7 @@ namespace Leaf.Data
             return TALK_NOW_KEY;
         }
 
-        string GetSceneOjbectFileName(int sceneObjectID)
+        string GetSceneObjectFileName(int sceneObjectID)
         {
             return string.Format("{0}_{1}", SCENE_OBJECT_KEY, sceneObjectID);
         }

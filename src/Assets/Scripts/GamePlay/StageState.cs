@@ -59,7 +59,7 @@ namespace Leaf
         public static int GetNowProgress(int sceneObjectID)
         {
             SceneObjectListData staticData = SceneObjectListDataManager.Instance.Find(sceneObjectID);
-            if (staticData.NothingID != 0 && StageDataDynamic.Instance.GetSceneObejctPass(sceneObjectID))
+            if (staticData.NothingID != 0 && StageDataDynamic.Instance.GetSceneObjectPass(sceneObjectID))
             {
                 return staticData.NothingID;
             }

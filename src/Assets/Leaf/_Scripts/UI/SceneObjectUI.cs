@@ -100,7 +100,7 @@ namespace Leaf.UI
         private void UpdateUI(bool isStart = false)
         {
             SceneObjectListData staticData = SceneObjectListDataManager.Instance.Find(sceneObjectID);
-            if (StageDataDynamic.Instance.GetSceneObejctPass(sceneObjectID))
+            if (StageDataDynamic.Instance.GetSceneObjectPass(sceneObjectID))
             {
                 if (staticData.UnlockObjectID != 0)
                 {

@@ -27,7 +27,7 @@ namespace Leaf.Data
             {
                 foreach (var unlockID in dictUnlockData[sceneObjectID])
                 {
-                    if (StageDataDynamic.Instance.GetSceneObejctPass(unlockID))
+                    if (StageDataDynamic.Instance.GetSceneObjectPass(unlockID))
                     {
                         isUnlock = true;
                     }
