@@ -8,7 +8,7 @@ namespace Leaf.UI
 {
     public class BagItemListUIController : MonoBehaviour
     {
-        private const string ITEM_PATE = "Prefabs/Items";
+        private const string ITEM_PATH = "Prefabs/Items";
         public BagItemUI[] itemUI = new BagItemUI[12];
         public GameObject gobjChoiceed;
         private int nowChoiceedIndex;
@@ -133,7 +133,7 @@ namespace Leaf.UI
             {
                 return null;
             }
-            string itemPath = string.Format("{0}/Image_{1:000}", ITEM_PATE, itemID);
+            string itemPath = string.Format("{0}/Image_{1:000}", ITEM_PATH, itemID);
             return Instantiate(Resources.Load(itemPath)) as GameObject;
         }
     } 
