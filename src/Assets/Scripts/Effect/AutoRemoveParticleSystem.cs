@@ -7,8 +7,7 @@ namespace Leaf.Effect
         void Start()
         {
             var main = GetComponent<ParticleSystem>().main;
-            float destoryTime = main.duration;
-            Invoke("Remove", destoryTime);
+            Invoke("Remove", main.duration);
         }
         private void Remove()
         {
