@@ -8,7 +8,7 @@ using Xunit;
 namespace Leaf.Tests
 {
     /// <summary>
-    /// One test per job of JOBS.md, played through the host's scenes.
+    /// One test per job of the game, played through the host's scenes.
     /// </summary>
     public class JobTests
     {
